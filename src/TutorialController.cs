@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using XboxCtrlrInput;
+
+public class TutorialController : MonoBehaviour {
+
+	public XboxController controller;
+
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void FixedUpdate () {
+		// Only controller value 0 with button A leaves the tutorial.
+		if((int)controller ==0 && XCI.GetButton(XboxButton.A)){
+			SceneManager.LoadScene ("RoundStart");  
+		}
+	
+
+
+	}
+}
