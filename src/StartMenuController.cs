@@ -39,7 +39,7 @@ public class StartMenuController : MonoBehaviour {
 			}
 
 			if (Input.GetButton("Jump")) {
-				SceneManager.LoadScene ("Credits");
+				SceneManager.LoadScene ("Creditos");
 			}
 		}
 	}
