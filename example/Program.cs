@@ -36,6 +36,7 @@ public static class Program
                     if (words.Length == 4) Engine.Run(float.Parse(words[3]));
                     else Engine.Frame();
                     XCI.buttons.Remove(held);
+                    XCI.heldLastFrame.Remove(held); // released before the next frame
                     return;
                 case "stick" when words.Length == 4:
                     XCI.axes[(Pad(words[1]), Enum.Parse<XboxAxis>(words[2]))] = Math.Clamp(float.Parse(words[3]), -1, 1);

@@ -1,6 +1,5 @@
 // The host's part that Unity's scenes do: builds each scene the scripts load, by name, out of the scripts' own
 // components with their inspector fields set. Art and sounds are blank placeholders named after their fields.
-using UnityEditor.Animations;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -108,7 +107,7 @@ public static class Scenes
         {
             if (field.FieldType == typeof(AudioSource))
                 field.SetValue(script, thing.AddComponent<AudioSource>());
-            else if (field.FieldType == typeof(Sprite) || field.FieldType == typeof(AudioClip) || field.FieldType == typeof(AnimatorController))
+            else if (field.FieldType == typeof(Sprite) || field.FieldType == typeof(AudioClip) || field.FieldType == typeof(RuntimeAnimatorController))
             {
                 var asset = (Object)System.Activator.CreateInstance(field.FieldType);
                 asset.name = field.Name;

@@ -43,11 +43,9 @@ public class AlvoGameController : MonoBehaviour
 
     void Update()
     {
-        if (XCI.GetButton(XboxButton.Start, controller))
+        if (XCI.GetButtonDown(XboxButton.Start, controller))
         {
 
-            // GetButton is true on every frame the button is held, so holding Start flips the time
-            // scale repeatedly rather than once.
             Time.timeScale = Time.timeScale == 1 ? 0 : 1;
 
         }
@@ -57,8 +55,6 @@ public class AlvoGameController : MonoBehaviour
     {
         float h = XCI.GetAxis(XboxAxis.LeftStickX, controller);
         float v = XCI.GetAxis(XboxAxis.LeftStickY, controller);
-        // newPosition is accumulated from input, not read back from the transform, so it can drift
-        // past the bounds even though the shown position is clamped.
         var x = newPosition.x + (h * maxMoveSpeed * Time.deltaTime);
         var y = newPosition.y + (v * maxMoveSpeed * Time.deltaTime);
         newPosition = new Vector3(x, y, -1);
@@ -71,6 +67,7 @@ public class AlvoGameController : MonoBehaviour
         // Z is kept at -1 so the crosshair draws in front of sprites at z 0.
         v3.z = -1;
         alvoTransform.position = v3;
+        newPosition = v3;
         // Mover o alvo controlado pelo Jogador das Trevas
 
 
@@ -83,8 +80,6 @@ public class AlvoGameController : MonoBehaviour
                 if (alvo.GetComponent<AlvoController>().tocandoJogador)
                 {
                     print("botao planta carnivora");
-                    // The element spawns at the unclamped newPosition, which can differ from the
-                    // clamped on-screen crosshair near the edges.
                     onScreenElement = Instantiate(plantaPrefrab, newPosition, Quaternion.identity);
                     SoundManager.instance.PlaysPlantSound();
                     justShot = true;
@@ -143,8 +138,10 @@ public class AlvoGameController : MonoBehaviour
         {
             alvo.GetComponent<SpriteRenderer>().sprite = alvo.GetComponent<AlvoController>().alvoPequeno;
             // The same enumerator instances are restarted each time, so the timers resume their
-            // loops rather than starting fresh coroutines.
+            // loops rather than starting fresh coroutines, and their counters are set again here.
+            timeLeft = 3f;
             StartCoroutine(shootTimerCoroutine);
+            elementTimeLeft = 2f;
             StartCoroutine(elementTimerCoroutine);
             shootAvailable = false;
             justShot = false;
@@ -156,6 +153,7 @@ public class AlvoGameController : MonoBehaviour
     private void AtiraLongeDoJogador()
     {
         alvo.GetComponent<SpriteRenderer>().sprite = alvo.GetComponent<AlvoController>().alvoPequeno;
+        timeLeft = 3f;
         StartCoroutine(shootTimerCoroutine);
         shootAvailable = false;
     }

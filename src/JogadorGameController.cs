@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using UnityEditor.Animations;
 using UnityEngine;
 using XboxCtrlrInput;
 
@@ -47,9 +46,9 @@ public class JogadorGameController : MonoBehaviour
     private int totalRituaisPegos;
     public GameObject mGameController;
     private bool showMenu;
-    public AnimatorController animatorAmarelo;
-    public AnimatorController animatorAzul;
-    public AnimatorController animatorVermelho;
+    public RuntimeAnimatorController animatorAmarelo;
+    public RuntimeAnimatorController animatorAzul;
+    public RuntimeAnimatorController animatorVermelho;
     private Animator playerAnimator;
     public GameObject dicaDefesaJogador;
     public Sprite botaoA;
@@ -113,7 +112,7 @@ public class JogadorGameController : MonoBehaviour
 
     void Update()
     {
-        if (XCI.GetButton(XboxButton.Start, controller))
+        if (XCI.GetButtonDown(XboxButton.Start, controller))
         {
             Time.timeScale = Time.timeScale == 1 ? 0 : 1;
             showMenu = !showMenu;
@@ -222,6 +221,7 @@ public class JogadorGameController : MonoBehaviour
                     quickTimeRolando = false;
                     jogadorParalizado = false;
                     animacaoParalizado = false;
+                    dicaDefesaJogador.gameObject.SetActive(false);
                     if (elementNumber == 1)
                         GetComponent<Animator>().SetBool("playerPulando", true);
 
@@ -261,6 +261,7 @@ public class JogadorGameController : MonoBehaviour
                 // animacao para levar dano, timer de 3 seg paralizado
 
 
+                varTempoParalizado = tempoParalizado;
                 StartCoroutine(timerJogadorParalizado);
 
             }
@@ -324,6 +325,7 @@ public class JogadorGameController : MonoBehaviour
     {
         print("elemento atacando " + tipoElemento);
         elementNumber = tipoElemento;
+        varTimeToDefend = timeToDefend;
         StartCoroutine(elementTimerCoroutine);
         quickTimeRolando = true;
 

@@ -40,6 +40,7 @@ namespace UnityEngine
             Input.buttons.Clear();
             Input.keys.Clear();
             XCI.buttons.Clear();
+            XCI.heldLastFrame.Clear();
             XCI.axes.Clear();
             Time.timeScale = 1;
             time = 0;
@@ -92,6 +93,8 @@ namespace UnityEngine
             var due = destroyQueue.Where(d => d.at <= time + 1e-6).ToList();
             destroyQueue.RemoveAll(due.Contains);
             foreach (var d in due) Remove(d.obj);
+            XCI.heldLastFrame.Clear();
+            XCI.heldLastFrame.UnionWith(XCI.buttons);
         }
 
         static bool Live(GameObject o) => !o.destroyed && o.activeSelf;

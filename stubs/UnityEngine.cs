@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's scripting API (UnityEngine, UnityEngine.UI, UnityEngine.SceneManagement,
-// UnityEditor.Animations): only the members the game's scripts call, plus the state the host sets or reads.
+// Stand-in for the Unity engine's scripting API (UnityEngine, UnityEngine.UI, UnityEngine.SceneManagement):
+// only the members the game's scripts call, plus the state the host sets or reads.
 // There is no screen or speaker: print and AudioSource.Play write to standard output. Engine.cs runs the frames.
 using System;
 using System.Collections;
@@ -252,9 +252,4 @@ namespace UnityEngine.SceneManagement
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void LoadScene(string sceneName) => Engine.sceneToLoad = sceneName;
     }
-}
-
-namespace UnityEditor.Animations
-{
-    public class AnimatorController : UnityEngine.RuntimeAnimatorController { }
 }

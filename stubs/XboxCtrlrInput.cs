@@ -16,8 +16,15 @@ namespace XboxCtrlrInput
         public static readonly HashSet<(XboxController pad, XboxButton button)> buttons = new HashSet<(XboxController, XboxButton)>();
         public static readonly Dictionary<(XboxController pad, XboxAxis axis), float> axes = new Dictionary<(XboxController, XboxAxis), float>();
 
+        /// <summary>The buttons held at the end of the last frame; the frame loop keeps it.</summary>
+        public static readonly HashSet<(XboxController pad, XboxButton button)> heldLastFrame = new HashSet<(XboxController, XboxButton)>();
+
         public static bool GetButton(XboxButton button, XboxController controller = XboxController.Any) =>
             buttons.Any(b => b.button == button && (controller == XboxController.Any || b.pad == controller));
+
+        /// <summary>True only in the first frame that the button is held.</summary>
+        public static bool GetButtonDown(XboxButton button, XboxController controller = XboxController.Any) =>
+            buttons.Any(b => b.button == button && (controller == XboxController.Any || b.pad == controller) && !heldLastFrame.Contains(b));
 
         public static float GetAxis(XboxAxis axis, XboxController controller) => axes.GetValueOrDefault((controller, axis));
     }

@@ -66,12 +66,12 @@ public class RoundTests : Play
         Assert.True(Character.y > -2.5);
         Do("wait 1.5", "stick 1 LeftStickX 1", "wait 0.4", "stick 1 LeftStickX 0");
         Assert.Equal((-5f, -3.5f), (Character.x, Character.y), new Near());
-        Do("press 1 Start");
+        Do("press 1 Start 0.08");
         Assert.Equal(0, Time.timeScale);
         var clock = Clock;
         Do("wait 2");
         Assert.Equal(clock, Clock);
-        Do("press 1 Start");
+        Do("press 1 Start 0.1");
         Assert.Equal(1, Time.timeScale);
         Do("press 1 B", "press 1 X", "press 1 Y");
         Assert.True(Flag("playerDefesaFogo") && Flag("playerDefesaGelo") && Flag("playerDefesaRaio"));
@@ -132,9 +132,9 @@ public class RoundTests : Play
         Assert.Null(Named("fogo(Clone)"));
         Do("wait 0.6");
         Assert.Equal("alvoGrande", Named("alvo").GetComponent<SpriteRenderer>().sprite.name);
-        Do("press 2 Start");
+        Do("press 2 Start 0.08");
         Assert.Equal(0, Time.timeScale);
-        Do("press 2 Start");
+        Do("press 2 Start 0.1");
         Assert.Equal(1, Time.timeScale);
     }
 
@@ -148,6 +148,8 @@ public class RoundTests : Play
         Assert.Equal("alvoPequeno", Named("alvo").GetComponent<SpriteRenderer>().sprite.name);
         Do("stick 2 LeftStickX 1", "wait 2");
         Assert.Equal(8.6f, Named("alvo").transform.position.x);
+        Do("stick 2 LeftStickX -1", "wait 0.1");
+        Assert.Equal(7.6f, Named("alvo").transform.position.x, 0.01f);
     }
 
     [Fact]
@@ -159,6 +161,7 @@ public class RoundTests : Play
         Assert.Equal("botaoY", Named("dicaDefesaJogador").GetComponent<SpriteRenderer>().sprite.name);
         Do("press 1 Y");
         Assert.True(Flag("playerDefesaRaio"));
+        Assert.Null(Named("dicaDefesaJogador"));
         Do("wait 3", "stick 1 LeftStickX 1", "wait 0.2");
         Assert.True(Character.x > -7);
         Assert.False(Flag("playerDanoRaio"));
@@ -179,6 +182,14 @@ public class RoundTests : Play
         Assert.True(Character.x > -7);
         Do("event jogador EndDanoGelo");
         Assert.False(Flag("playerDanoGelo"));
+        Do("stick 1 LeftStickX 0");
+        Named("jogador").transform.position = new Vector3(-7, -3.5f, 0);
+        Do("wait 0.02", "press 2 B", "wait 2.5");
+        Assert.NotNull(Named("dicaDefesaJogador"));
+        Do("wait 1", "stick 1 LeftStickX 1", "wait 3");
+        Assert.Equal(-7, Character.x);
+        Do("wait 1");
+        Assert.True(Character.x > -7);
     }
 
     [Fact]
