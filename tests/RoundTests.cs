@@ -186,10 +186,10 @@ public class RoundTests : Play
         Named("jogador").transform.position = new Vector3(-7, -3.5f, 0);
         Do("wait 0.02", "press 2 B", "wait 2.5");
         Assert.NotNull(Named("dicaDefesaJogador"));
-        Do("wait 1", "stick 1 LeftStickX 1", "wait 3");
+        Do("wait 1", "stick 1 LeftStickX -1", "wait 3");
         Assert.Equal(-7, Character.x);
         Do("wait 1");
-        Assert.True(Character.x > -7);
+        Assert.True(Character.x < -7);
     }
 
     [Fact]
