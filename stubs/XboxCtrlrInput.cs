@@ -19,12 +19,15 @@ namespace XboxCtrlrInput
         /// <summary>The buttons held at the end of the last frame; the frame loop keeps it.</summary>
         public static readonly HashSet<(XboxController pad, XboxButton button)> heldLastFrame = new HashSet<(XboxController, XboxButton)>();
 
+        static bool Is((XboxController pad, XboxButton button) held, XboxButton button, XboxController controller) =>
+            held.button == button && (controller == XboxController.Any || held.pad == controller);
+
         public static bool GetButton(XboxButton button, XboxController controller = XboxController.Any) =>
-            buttons.Any(b => b.button == button && (controller == XboxController.Any || b.pad == controller));
+            buttons.Any(b => Is(b, button, controller));
 
         /// <summary>True only in the first frame that the button is held.</summary>
         public static bool GetButtonDown(XboxButton button, XboxController controller = XboxController.Any) =>
-            buttons.Any(b => b.button == button && (controller == XboxController.Any || b.pad == controller) && !heldLastFrame.Contains(b));
+            buttons.Any(b => Is(b, button, controller) && !heldLastFrame.Contains(b));
 
         public static float GetAxis(XboxAxis axis, XboxController controller) => axes.GetValueOrDefault((controller, axis));
     }
