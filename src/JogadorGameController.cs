@@ -138,7 +138,7 @@ public class JogadorGameController : MonoBehaviour
 
             // Only real pads use the pad controls; any other controller value falls back to the
             // keyboard.
-            if (controller == (XboxController.First) || controller == XboxController.Second)
+            if (controller == XboxController.First || controller == XboxController.Second)
             {
                 if (XCI.GetButton(XboxButton.A, controller))
                 {

@@ -23,8 +23,8 @@ public class StartMenuController : MonoBehaviour {
 
 	// Update is called once per frame
 	void FixedUpdate () {
-		// Controller value 0 reads the Xbox pad, and any other value uses keyboard buttons.
-		if ((int)controller == 0) {
+		// Controller Any reads the Xbox pads, and any other value uses keyboard buttons.
+		if (controller == XboxController.Any) {
 			if (XCI.GetButton(XboxButton.A)) {
 				SceneManager.LoadScene ("Tutorial");  
 			}

@@ -13,8 +13,8 @@ public class TutorialController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void FixedUpdate () {
-		// Only controller value 0 with button A leaves the tutorial.
-		if((int)controller ==0 && XCI.GetButton(XboxButton.A)){
+		// Only controller Any with button A leaves the tutorial.
+		if(controller == XboxController.Any && XCI.GetButton(XboxButton.A)){
 			SceneManager.LoadScene ("RoundStart");  
 		}
 	
