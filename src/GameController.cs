@@ -73,18 +73,18 @@ public class GameController : MonoBehaviour
         }
         else
         {
-            float playerTwoScoreTimeLeft = timeLeft;
+            float playerTwoTimeLeft = timeLeft;
             float playerOneTimeLeft = PlayerPrefs.GetFloat("Player One Time");
             // Less time left wins: if player one kept 4 seconds and player two kept 10, player two
             // scores.
-            if (playerOneTimeLeft < playerTwoScoreTimeLeft)
+            if (playerOneTimeLeft < playerTwoTimeLeft)
             {
 
                 int playerTwoScore = PlayerPrefs.GetInt("Player Two Score");
                 playerTwoScore++;
                 PlayerPrefs.SetInt("Player Two Score", playerTwoScore);
             }
-            else if (playerTwoScoreTimeLeft < playerOneTimeLeft)
+            else if (playerTwoTimeLeft < playerOneTimeLeft)
             {
                 int playerOneScore = PlayerPrefs.GetInt("Player One Score");
                 playerOneScore++;
@@ -95,15 +95,15 @@ public class GameController : MonoBehaviour
                 // On equal time the collected item counts decide; equal counts as well award no
                 // point and leave the round number unchanged.
                 int playerOneItens = PlayerPrefs.GetInt("Player One Itens Pegos");
-                int PlayerTwoItens = PlayerPrefs.GetInt("Player Two Itens Pegos");
+                int playerTwoItens = PlayerPrefs.GetInt("Player Two Itens Pegos");
 
-                if (playerOneItens > PlayerTwoItens)
+                if (playerOneItens > playerTwoItens)
                 {
                     int playerOneScore = PlayerPrefs.GetInt("Player One Score");
                     playerOneScore++;
                     PlayerPrefs.SetInt("Player One Score", playerOneScore);
                 }
-                else if (PlayerTwoItens > playerOneItens)
+                else if (playerTwoItens > playerOneItens)
                 {
                     int playerTwoScore = PlayerPrefs.GetInt("Player Two Score");
                     playerTwoScore++;
