@@ -34,7 +34,7 @@ public class RoundScreenController : MonoBehaviour
                 timeLeft = 0;
                 // Picks one of the gameScreens names at random; the int overload excludes Length,
                 // so every index is valid, but an empty array throws.
-                SceneManager.LoadScene(gameScreens[Random.Range(0, gameScreens.Length)].ToString());
+                SceneManager.LoadScene(gameScreens[Random.Range(0, gameScreens.Length)]);
             }
         }
     }
