@@ -75,7 +75,7 @@ public class GameController : MonoBehaviour
         {
             float playerTwoTimeLeft = timeLeft;
             float playerOneTimeLeft = PlayerPrefs.GetFloat("Player One Time");
-            // Less time left wins: if player one kept 4 seconds and player two kept 10, player two
+            // More time left wins: if player one kept 4 seconds and player two kept 10, player two
             // scores.
             if (playerOneTimeLeft < playerTwoTimeLeft)
             {
